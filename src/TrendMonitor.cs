@@ -583,7 +583,7 @@ namespace MelviRix.Windows.Controls
                     for(long dataNo = startNo; dataNo <= endNo; dataNo++)
                     {
                         // Y軸座標
-                        dataProvider.GetData((int)tagInfo.index, dataNo, ref value, ref status);
+                        dataProvider.GetData((int)tagInfo.index, dataNo, out value, out status);
                         yValue.Add(value);
                     }
 
