@@ -161,7 +161,7 @@ namespace MelviRix.Windows.Controls
             {
                 curDataNo = cursorA;
             }
-            AppendMark(markNo, group, curDataNo, mark, flush);
+            AppendMark(markNo, group, curDataNo, string.IsNullOrEmpty(mark) ? defaultMark : mark, flush);
         }
 
         public void AppendMark(int markNo, long group, long dataNo, string mark, bool flush = true)
@@ -780,9 +780,9 @@ namespace MelviRix.Windows.Controls
                 if (gridTime <= 0)
                 {
                     // Scales the grid so the page's capacity maps onto the requested range.
-                    // Example: startNo 0, rangeEnd 999, endNo 1999 gives 1000 / 2000, so the grid
+                    // Example: rangeBegin 0, rangeEnd 999 for startNo 0, endNo 1999 gives 1000 / 2000, so the grid
                     // zoom is halved.
-                    long curN = rangeEnd - startNo + 1;
+                    long curN = rangeEnd - rangeBegin + 1;
                     long printN = endNo - startNo + 1;
                     double zoom = (double)curN / printN;
                     tempWaveForm.SetTrendGridZoom(tempWaveForm.GetTrendGridZoom() * zoom);
@@ -942,7 +942,7 @@ namespace MelviRix.Windows.Controls
                 // draw temporary
                 if (gridTime <= 0)
                 {
-                    long curN = rangeEnd - startNo + 1;
+                    long curN = rangeEnd - rangeBegin + 1;
                     long printN = endNo - startNo + 1;
                     double zoom = (double)curN / printN;
                     tempWaveForm.SetTrendGridZoom(tempWaveForm.GetTrendGridZoom() * zoom);
@@ -1042,7 +1042,7 @@ namespace MelviRix.Windows.Controls
                 // draw temporary
                 if (gridTime <= 0)
                 {
-                    long curN = rangeEnd - startNo + 1;
+                    long curN = rangeEnd - rangeBegin + 1;
                     long printN = endNo - startNo + 1;
                     double zoom = (double)curN / printN;
                     tempWaveForm.SetTrendGridZoom(tempWaveForm.GetTrendGridZoom() * zoom);

@@ -37,7 +37,7 @@ namespace MelviRix.Tests
 		}
 
 		/// <summary>
-		/// Three tags; scan n holds n, 2n and -n, with status 0.
+		/// Three tags; scan n holds n, a saw of 0 to 98 and -n, with status 0.
 		/// </summary>
 		public static MemDataProvider Provider( long originNo, int count, long capacity = 100000, bool ring = false )
 		{
@@ -49,7 +49,7 @@ namespace MelviRix.Tests
 
 		public static bool Append( IDataProvider provider, long n, ushort status = 0 )
 		{
-			return provider.AppendData( n, Scan( new double[] { n, 2 * n, -n }, new ushort[] { status, status, status } ) );
+			return provider.AppendData( n, Scan( new double[] { n, n % 50 * 2, -n }, new ushort[] { status, status, status } ) );
 		}
 
 		public static DisplaySetting Setting( params bool[] use )

@@ -260,31 +260,36 @@ namespace MelviRix.Graph.Trend
 
 		#region zoom and view
 
-		private void SetDataPerLine( int value, bool toNewest )
+		private int Clamp( int value )
 		{
 			if ( Samples( value ) < Samples( minScale ) )
-				value = minScale;
+				return minScale;
 			if ( Samples( value ) > Samples( maxScale ) )
-				value = maxScale;
-			dataPerLine = value;
-			if ( toNewest && mode == UpdateMode.Scroll && !history )
+				return maxScale;
+			return value;
+		}
+
+		private void SetDataPerLine( int value )
+		{
+			dataPerLine = Clamp( value );
+			if ( mode == UpdateMode.Scroll && !history )
 				ToNewest();
 			ViewChanged();
 		}
 
 		public void ZoomIn()
 		{
-			SetDataPerLine( dataPerLine > 1 ? dataPerLine / 2 : dataPerLine == 1 ? -2 : dataPerLine * 2, true );
+			SetDataPerLine( dataPerLine > 1 ? dataPerLine / 2 : dataPerLine == 1 ? -2 : dataPerLine * 2 );
 		}
 
 		public void ZoomOut()
 		{
-			SetDataPerLine( dataPerLine < -2 ? dataPerLine / 2 : dataPerLine < 1 ? 1 : dataPerLine * 2, true );
+			SetDataPerLine( dataPerLine < -2 ? dataPerLine / 2 : dataPerLine < 1 ? 1 : dataPerLine * 2 );
 		}
 
 		public void SetZoom( int scale )
 		{
-			SetDataPerLine( scale, true );
+			SetDataPerLine( scale );
 		}
 
 		public int GetDataPerLine()
@@ -338,11 +343,16 @@ namespace MelviRix.Graph.Trend
 				start = Math.Min( cursorA, cursorB );
 				end = Math.Max( cursorA, cursorB );
 			}
-			double span = ( end - start + 1 ) * gridZoom;
-			int pixels = (int)( Plot.Width / Math.Max( 1, span ) );
-			int value = span <= Plot.Width ? ( pixels >= 2 ? -pixels : 1 ) : (int)Math.Ceiling( span / Plot.Width );
+			double span = end - start + 1;
+			int pixels = (int)( Plot.Width / span );
+			gridZoom = 1;
+			dataPerLine = Clamp( span <= Plot.Width ? ( pixels >= 2 ? -pixels : 1 ) : (int)Math.Ceiling( span / Plot.Width ) );
+			// the grid zoom stretches the samples so the span fills the plot
+			long begin, last;
+			GetViewRangeCapacity( dataPerLine, out begin, out last );
+			gridZoom = ( last + 1 ) / span;
 			viewStart = start;
-			SetDataPerLine( value, false );
+			ViewChanged();
 			return dataPerLine;
 		}
 
