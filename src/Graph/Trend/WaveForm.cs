@@ -699,7 +699,7 @@ namespace MelviRix.Graph.Trend
 						gr.FillRectangle( shade, x1, plot.Top, Math.Max( 1, x2 - x1 ), plot.Height );
 				}
 				double division = 100 * hScale * gridZoom;
-				for ( double x = plot.Left; x <= plot.Right; x += division )
+				for ( double x = plot.Left; x <= plot.Right; x += Math.Max( 1, division ) )
 				{
 					gr.DrawLine( grid, (float)x, plot.Top, (float)x, plot.Bottom );
 					DateTime time;
