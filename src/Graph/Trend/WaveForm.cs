@@ -191,18 +191,16 @@ namespace MelviRix.Graph.Trend
 		{
 			if ( provider == null )
 				return;
+			long a, b;
+			GetViewRange( out a, out b );
+			long start = viewStart;
 			if ( mode == UpdateMode.Scroll && !history )
-			{
-				long start = viewStart;
 				ToNewest();
-				if ( start != viewStart )
-					ViewChanged();
-			}
-			else if ( mode == UpdateMode.Tracking && NewestBeyondView() && dataOutOfView != null )
-			{
+			else if ( mode == UpdateMode.Tracking && provider.NextNo - 1 > b && dataOutOfView != null )
 				dataOutOfView( this, EventArgs.Empty );
-			}
-			if ( flush )
+			if ( start != viewStart )
+				ViewChanged();
+			else if ( flush )
 				Invalidate();
 		}
 
@@ -211,13 +209,6 @@ namespace MelviRix.Graph.Trend
 			long a, b;
 			GetViewRange( out a, out b );
 			viewStart = Math.Max( provider.OriginNo, provider.NextNo - 1 - ( b - a ) );
-		}
-
-		private bool NewestBeyondView()
-		{
-			long a, b;
-			GetViewRange( out a, out b );
-			return provider.NextNo - 1 > b;
 		}
 
 		public void SetUpdateMode( UpdateMode mode )
