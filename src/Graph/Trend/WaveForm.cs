@@ -103,11 +103,6 @@ namespace MelviRix.Graph.Trend
 			get { return gridZoom / Samples( dataPerLine ); }
 		}
 
-		public override void Arrange()
-		{
-			Invalidate();
-		}
-
 		public void GetViewRangeCapacity( int dataPerLine, out long begin, out long end )
 		{
 			begin = 0;
