@@ -6,6 +6,11 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null; then
 	apt-get update
 	DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete xvfb xauth
 fi
+# The readout's labels are Chinese: without a CJK font they show as empty boxes.
+if [ -z "$(fc-list :lang=zh 2>/dev/null)" ]; then
+	apt-get update
+	DEBIAN_FRONTEND=noninteractive apt-get install -y fonts-wqy-microhei
+fi
 dotnet build tests/Tests.csproj -c Release -o tests/bin/out -nologo -v q
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net4*/xunit.console.exe | tail -n 1)
 set +e

@@ -33,7 +33,7 @@ namespace MelviRix.Windows.Controls {
                             tag = channel.GetTagInfo();
                             // The value cells stay empty and the difference shows 0 until
                             // UpdateCursor fills them.
-                            this.dataGrid.Rows.Add(new Object[] { tag.tagComment, new DataValue(), new DataValue(), 0 });
+                            this.dataGrid.Rows[this.dataGrid.Rows.Add(new Object[] { tag.tagComment, new DataValue(), new DataValue(), 0 })].Tag = (Int32)ws.logicalChNo;
                         }
                     }
                 }
@@ -95,15 +95,16 @@ namespace MelviRix.Windows.Controls {
                 this.labelDataNoDiff.Text = (cursorB - cursorA).ToString();
 
                 Int32 rows = dataGrid.Rows.Count;
-                // Grid row i is read as provider channel i.
+                // Each row reads the channel it was made from in Setup.
                 for (Int32 i = 0; i < rows; ++i) {
                     var row = dataGrid.Rows[i];
+                    Int32 chNo = (Int32)row.Tag;
                     Double dataA, dataB;
                     UInt16 statusA, statusB;
                     // 取 cursorA 点的值
-                    dataProvider.GetData(i, cursorA, out dataA, out statusA);
-                    dataProvider.GetData(i, cursorB, out dataB, out statusB);
-                    var ch = dataProvider.GetChannel(i);
+                    dataProvider.GetData(chNo, cursorA, out dataA, out statusA);
+                    dataProvider.GetData(chNo, cursorB, out dataB, out statusB);
+                    var ch = dataProvider.GetChannel(chNo);
                     row.Cells["CursorA"].Value = new DataValue() {value = dataA, status = statusA, showStatus = ch.DataStatusExist, deciPos = ch.GetDeciPos() };
                     row.Cells["CursorB"].Value = new DataValue() { value = dataB, status = statusB, showStatus = ch.DataStatusExist, deciPos = ch.GetDeciPos() };
                     // For example, deciPos 2 gives "F2", so a difference of 1.5 shows as "1.50".

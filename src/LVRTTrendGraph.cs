@@ -196,7 +196,7 @@ namespace MelviRix.Windows.Controls
 			}
 			else if ( max - min <= 1000 )
 			{
-				div = 10;
+				div = 100;
 			}
 			else if ( max - min <= 3000 )
 			{

@@ -51,11 +51,14 @@ namespace MelviRix.Tests
 			Assert.Equal( AxisEnabled.True, chart.ChartAreas[0].AxisY2.Enabled );
 			Assert.Equal( AxisType.Secondary, chart.Series[1].YAxisType );
 
-			Add( chart, "", "volts" );
+			// 200..400 pads to a width of 240, which takes a step of 100
+			LVRTTrendGraph.AddSeries( chart, "t(s)", "V", "", new List<double> { 0, 1 }, new List<List<double>> { new List<double> { 200, 400 } },
+				new List<string> { "volts" }, new List<bool> { true }, new List<Color> { Color.Red }, 200, 400, 0, 0 );
+			Assert.Equal( new double[] { 0, 500, 100 }, new[] { y.Minimum, y.Maximum, y.Interval } );
 			Assert.Equal( AxisEnabled.False, chart.ChartAreas[0].AxisY2.Enabled );
 			Assert.Single( chart.Series );
 			Assert.Equal( "volts", chart.Series[0].Name );
-			Assert.Equal( 3, chart.Series[0].Points.Count );
+			Assert.Equal( 2, chart.Series[0].Points.Count );
 		}
 
 		[Fact]

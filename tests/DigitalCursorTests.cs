@@ -39,7 +39,9 @@ namespace MelviRix.Tests
 		public void UpdateCursorShowsTimesNumbersValuesAndDifferences()
 		{
 			DigitalCursor cursor = new DigitalCursor();
-			cursor.Setup( Data.Provider( 0, 10 ), Data.Setting( true, true ), 0 );
+			DisplaySetting setting = Data.Setting( true, false, true, true );
+			setting.groups[0].waves[3].logicalChNo = 0;
+			cursor.Setup( Data.Provider( 0, 10 ), setting, 0 );
 			cursor.UpdateCursor( 2, 7 );
 
 			Assert.Equal( "0.500 秒", Label( cursor, "labelInterval" ) );
@@ -49,10 +51,12 @@ namespace MelviRix.Tests
 			Assert.Equal( "2", Label( cursor, "labelDataNoA" ) );
 			Assert.Equal( "7", Label( cursor, "labelDataNoB" ) );
 			Assert.Equal( "5", Label( cursor, "labelDataNoDiff" ) );
+			// each row reads the channel it was made from: Tag2, then Tag0 again
 			DataGridViewRow row = Grid( cursor ).Rows[1];
-			Assert.Equal( "4.00", row.Cells["CursorA"].FormattedValue );
-			Assert.Equal( "14.00", row.Cells["CursorB"].FormattedValue );
-			Assert.Equal( "10.00", row.Cells["DiffValue"].Value );
+			Assert.Equal( "-2.00", row.Cells["CursorA"].FormattedValue );
+			Assert.Equal( "-7.00", row.Cells["CursorB"].FormattedValue );
+			Assert.Equal( "-5.00", row.Cells["DiffValue"].Value );
+			Assert.Equal( "7.00", Grid( cursor ).Rows[2].Cells["CursorB"].FormattedValue );
 		}
 
 		[Fact]

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using MelviRix.Data.Core;
+using MelviRix.Data.Provider;
 using MelviRix.Graph.Trend;
 using MelviRix.Windows.Controls;
 using Xunit;
@@ -95,6 +96,10 @@ namespace MelviRix.Tests
 			trend.GetViewRange( out a, out b );
 			Assert.Equal( new long[] { 100, 129 }, new[] { a, b } );
 			Assert.Equal( 2, trend.AutoZoomXAxis( false ) );
+			// a zoom after the fit drops its stretch
+			trend.SetZoom( 1 );
+			trend.GetViewRange( out a, out b );
+			Assert.Equal( 600, b - a + 1 );
 		}
 
 		[Fact]
@@ -151,6 +156,29 @@ namespace MelviRix.Tests
 			trend.SetYAxisZone( ZoneType.Split );
 			Assert.Equal( 1, zoneChanged );
 			Assert.False( Data.Same( pinned, Frame( trend ) ) );
+		}
+
+		[Fact]
+		public void DrawsTheMinimumAndTheMaximumOfEachSplitBand()
+		{
+			MemDataProvider provider = new MemDataProvider( Data.Tags( 3 ), 0, Data.Origin, 0.5, 1000, true, false );
+			for ( int n = 0; n < 600; n++ )
+				provider.AppendData( n, Data.Scan( new double[] { n / 50 % 2 * 100 - 50, n / 50 % 2 * 100 - 50, 0 } ) );
+			TestTrend trend = Trend( provider, true, true );
+			trend.SetYAxisZone( ZoneType.Split );
+			Bitmap frame = Frame( trend );
+			// the green square wave runs along the top row and the bottom row of the lower band
+			int runs = 0;
+			for ( int y = 0; y < frame.Height; y++ )
+			{
+				int n = 0;
+				for ( int x = 0; x < frame.Width; x++ )
+					if ( Green( frame.GetPixel( x, y ) ) )
+						n++;
+				if ( n > frame.Width / 4 )
+					runs++;
+			}
+			Assert.Equal( 2, runs );
 		}
 
 		[Fact]

@@ -258,6 +258,7 @@ namespace MelviRix.Graph.Trend
 		private void SetDataPerLine( int value )
 		{
 			dataPerLine = Clamp( value );
+			gridZoom = 1;
 			if ( mode == UpdateMode.Scroll && !history )
 				ToNewest();
 			ViewChanged();
@@ -654,8 +655,8 @@ namespace MelviRix.Graph.Trend
 
 		private float YOf( double value, double yMin, double yMax, RectangleF band )
 		{
-			float y = (float)( band.Bottom - ( value - yMin ) / ( yMax - yMin ) * band.Height );
-			return limit ? Math.Max( band.Top, Math.Min( band.Bottom, y ) ) : y;
+			float y = (float)( band.Bottom - 1 - ( value - yMin ) / ( yMax - yMin ) * ( band.Height - 1 ) );
+			return limit ? Math.Max( band.Top, Math.Min( band.Bottom - 1, y ) ) : y;
 		}
 
 		public override void Draw( Graphics gr )
@@ -702,6 +703,11 @@ namespace MelviRix.Graph.Trend
 					int waveNo = waveNos[i];
 					int index = provider.GetChannel( group.waves[waveNo].logicalChNo ).GetTagInfo().index;
 					RectangleF band = Band( i );
+					if ( zone == ZoneType.Split && i > 0 )
+					{
+						using ( Pen splitter = new Pen( splitterColor.ToColor() ) )
+							gr.DrawLine( splitter, plot.Left, band.Top, plot.Right, band.Top );
+					}
 					double yMin, yMax;
 					GetYAxisDisplayRange( waveNo, out yMin, out yMax );
 					List<PointF> points = new List<PointF>();
@@ -732,11 +738,6 @@ namespace MelviRix.Graph.Trend
 							gr.DrawString( yMax.ToString( "G4" ), font, brush, plot.Left + 2, band.Top + 2 );
 							gr.DrawString( yMin.ToString( "G4" ), font, brush, plot.Left + 2, band.Bottom - FontPx - 4 );
 						}
-					}
-					if ( zone == ZoneType.Split && i > 0 )
-					{
-						using ( Pen splitter = new Pen( splitterColor.ToColor() ) )
-							gr.DrawLine( splitter, plot.Left, band.Top, plot.Right, band.Top );
 					}
 				}
 
