@@ -2,14 +2,17 @@
 # Builds the library and runs the tests with xunit's console runner under Mono and Xvfb.
 set -e
 cd "$(dirname "$0")"
+packages=""
 if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null; then
-	apt-get update
-	DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete xvfb xauth
+	packages="mono-complete xvfb xauth"
 fi
 # The readout's labels are Chinese: without a CJK font they show as empty boxes.
 if [ -z "$(fc-list :lang=zh 2>/dev/null)" ]; then
+	packages="$packages fonts-wqy-microhei"
+fi
+if [ -n "$packages" ]; then
 	apt-get update
-	DEBIAN_FRONTEND=noninteractive apt-get install -y fonts-wqy-microhei
+	DEBIAN_FRONTEND=noninteractive apt-get install -y $packages
 fi
 dotnet build tests/Tests.csproj -c Release -o tests/bin/out -nologo -v q
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net4*/xunit.console.exe | tail -n 1)
