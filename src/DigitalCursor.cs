@@ -109,9 +109,11 @@ namespace MelviRix.Windows.Controls {
                     row.Cells["CursorB"].Value = new DataValue() { value = dataB, status = statusB, showStatus = ch.DataStatusExist, deciPos = ch.GetDeciPos() };
                     // For example, deciPos 2 gives "F2", so a difference of 1.5 shows as "1.50".
                     String format = String.Format("F{0}", ch.GetDeciPos());
-                    //both status high bytes == 0 then show the diff
+                    //both status high bytes == 0 then show the diff, else clear it
                     if ((statusA >> 8) == 0 && (statusB) >> 8 == 0)
                         row.Cells["DiffValue"].Value = (dataB - dataA).ToString(format);
+                    else
+                        row.Cells["DiffValue"].Value = String.Empty;
                 }
             }
 

@@ -157,6 +157,7 @@ namespace MelviRix.Windows.Controls
 				{
 					bmp = src.Clone( new Rectangle( margin.Left, margin.Top, width, height ), System.Drawing.Imaging.PixelFormat.Format32bppArgb );
 				}
+				src.Dispose();
 			}
 			return bmp;
 		}

@@ -60,7 +60,7 @@ namespace MelviRix.Tests
 		}
 
 		[Fact]
-		public void AStatusHighByteLeavesTheDifferenceAndShowsTheStatus()
+		public void AStatusHighByteClearsTheDifferenceAndShowsTheStatus()
 		{
 			DigitalCursor cursor = new DigitalCursor();
 			IDataProvider provider = Data.Provider( 0, 3 );
@@ -71,7 +71,7 @@ namespace MelviRix.Tests
 
 			DataGridViewRow row = Grid( cursor ).Rows[0];
 			Assert.Equal( "3.00 0100", row.Cells["CursorB"].FormattedValue );
-			Assert.Equal( "2.00", row.Cells["DiffValue"].Value );
+			Assert.Equal( "", row.Cells["DiffValue"].Value );
 		}
 
 		[Fact]
