@@ -59,17 +59,17 @@ namespace MelviRix.Windows.Controls
 			pane.PreparePrint( width, height );
 			return pane;
 		}
-		public Bitmap PrintToImage( GraphPane GraphPane )
+		public Bitmap PrintToImage( GraphPane printPane )
 		{
-			return GraphPane.PrintToImage();
+			return printPane.PrintToImage();
 		}
-		public void Print( GraphPane GraphPane, Graphics gr )
+		public void Print( GraphPane printPane, Graphics gr )
 		{
-			GraphPane.Draw( gr );
+			printPane.Draw( gr );
 		}
-		public void PostPrint( GraphPane GraphPane )
+		public void PostPrint( GraphPane printPane )
 		{
-			GraphPane.PostPrint();
+			printPane.PostPrint();
 		}
 
 

@@ -754,7 +754,7 @@ namespace MelviRix.Windows.Controls
             // setting, active wave and Arrange are applied again with the new value.
             if (gridTime <= 0)
             {
-                tempSetting.groups[groupNo].dataPerLine = CalcSuitalbeDataPerLine(tempWaveForm, dataProvider, startNo, endNo, xScale);
+                tempSetting.groups[groupNo].dataPerLine = CalcSuitableDataPerLine(tempWaveForm, dataProvider, startNo, endNo, xScale);
                 tempWaveForm.UpdateSetting(tempSetting, groupNo, false);
                 tempWaveForm.SetActiveWaveNo(waveForm.GetActiveWaveNo());
                 tempWaveForm.Arrange();
@@ -814,17 +814,17 @@ namespace MelviRix.Windows.Controls
             // Grid span in samples, spread over a 100 px line scaled by xScale. Example: gridTime
             // 10, Interval 0.01 gives Ceiling(1000) = 1000 samples; 1000 / 100 = 10, so
             // dataPerLine is 10.
-            double secondPerLine = (int)(Math.Ceiling(gridTime / dataProvider.Interval)) / (lineLen * 1.0);
+            double dataPerPixel = (int)(Math.Ceiling(gridTime / dataProvider.Interval)) / (lineLen * 1.0);
             int dataPerLine = 1;
             // Above one sample per pixel, round up so one grid span never holds fewer samples than
             // requested.
-            if (secondPerLine > 1.0)
+            if (dataPerPixel > 1.0)
             {
-                dataPerLine = (int)Math.Ceiling(secondPerLine);
+                dataPerLine = (int)Math.Ceiling(dataPerPixel);
             }
             else
             {
-                dataPerLine = (int)Math.Ceiling(1.0 / -secondPerLine);
+                dataPerLine = (int)Math.Ceiling(1.0 / -dataPerPixel);
             }
 
             return dataPerLine;
@@ -835,7 +835,7 @@ namespace MelviRix.Windows.Controls
         /// none of the listed spans fits, the last computed value, for the largest span, is
         /// returned.
         /// </summary>
-        private int CalcSuitalbeDataPerLine(WaveForm waveForm, IDataProvider provider, long startNo, long endNo, double xScale)
+        private int CalcSuitableDataPerLine(WaveForm waveForm, IDataProvider provider, long startNo, long endNo, double xScale)
         {
             // 1個 grid 區間:"秒" (秒, 1分, 2分, 5分, 10分, 20分, 30分, 60分, 2時, 5時, 12時, 1天, 2天, 3天, 5天, 10天, 20天, 30天)
             double[] secList = { 0.1, 0.2, 0.5, 1, 2, 5, 10, 20, 30, 60, 120, 300, 600, 1200, 1800, 3600, 7200, 10800, 14400, 21600, 28800, 43200, 86400, 172800, 259200, 432000, 864000, 1728000, 2592000 };
@@ -919,7 +919,7 @@ namespace MelviRix.Windows.Controls
 
             if (gridTime <= 0)
             {
-                tempSetting.groups[groupNo].dataPerLine = CalcSuitalbeDataPerLine(tempWaveForm, dataProvider, startNo, endNo, xScale);
+                tempSetting.groups[groupNo].dataPerLine = CalcSuitableDataPerLine(tempWaveForm, dataProvider, startNo, endNo, xScale);
                 tempWaveForm.UpdateSetting(tempSetting, groupNo, true);
                 tempWaveForm.SetActiveWaveNo(waveForm.GetActiveWaveNo());
                 tempWaveForm.Arrange();
@@ -1019,7 +1019,7 @@ namespace MelviRix.Windows.Controls
 
             if (gridTime <= 0)
             {
-                tempSetting.groups[groupNo].dataPerLine = CalcSuitalbeDataPerLine(tempWaveForm, dataProvider, startNo, endNo, xScale);
+                tempSetting.groups[groupNo].dataPerLine = CalcSuitableDataPerLine(tempWaveForm, dataProvider, startNo, endNo, xScale);
                 tempWaveForm.UpdateSetting(tempSetting, groupNo, true);
                 tempWaveForm.SetActiveWaveNo(activeWaveNo);
                 tempWaveForm.Arrange();
