@@ -17,7 +17,6 @@ namespace MelviRix.Windows.Controls {
 
         public void Setup(IDataProvider dataProvider, DisplaySetting displaySetting, Int32 groupNo) {
             this.dataProvider = dataProvider;
-            Int32 tagNum = dataProvider.TagNum;
             this.SuspendLayout();
             // Clearing first keeps repeated Setup calls from duplicating rows.
             this.dataGrid.Rows.Clear();
@@ -27,13 +26,13 @@ namespace MelviRix.Windows.Controls {
                     // Unused waves, negative channel numbers and channels the provider returns
                     // null for get no row.
                     if (ws.use && ws.logicalChNo >= 0) {
-                        var channel = dataProvider.GetChannel((Int32)ws.logicalChNo);
+                        var channel = dataProvider.GetChannel(ws.logicalChNo);
                         TagInfo tag = new TagInfo();
                         if (channel != null) {
                             tag = channel.GetTagInfo();
                             // The value cells stay empty and the difference shows 0 until
                             // UpdateCursor fills them.
-                            this.dataGrid.Rows[this.dataGrid.Rows.Add(new Object[] { tag.tagComment, new DataValue(), new DataValue(), 0 })].Tag = (Int32)ws.logicalChNo;
+                            this.dataGrid.Rows[this.dataGrid.Rows.Add(new Object[] { tag.tagComment, new DataValue(), new DataValue(), 0 })].Tag = ws.logicalChNo;
                         }
                     }
                 }
@@ -110,7 +109,7 @@ namespace MelviRix.Windows.Controls {
                     // For example, deciPos 2 gives "F2", so a difference of 1.5 shows as "1.50".
                     String format = String.Format("F{0}", ch.GetDeciPos());
                     //both status high bytes == 0 then show the diff, else clear it
-                    if ((statusA >> 8) == 0 && (statusB) >> 8 == 0)
+                    if ((statusA >> 8) == 0 && (statusB >> 8) == 0)
                         row.Cells["DiffValue"].Value = (dataB - dataA).ToString(format);
                     else
                         row.Cells["DiffValue"].Value = String.Empty;

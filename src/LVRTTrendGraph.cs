@@ -83,7 +83,7 @@ namespace MelviRix.Windows.Controls
 			chart.ChartAreas[0].AxisX.IntervalAutoMode = IntervalAutoMode.VariableCount;
 			chart.ChartAreas[0].AxisX.MajorGrid.LineColor = Color.LightGray;
 			chart.ChartAreas[0].AxisX.MajorGrid.LineDashStyle = ChartDashStyle.Dot;
-			chart.ChartAreas[0].AxisX.LabelStyle.Format = string.Format( "F3" );
+			chart.ChartAreas[0].AxisX.LabelStyle.Format = "F3";
 
 			double yInterval = 0.2;
 			GetMaxMin( ref yMin, ref yMax, out yInterval );
@@ -93,7 +93,7 @@ namespace MelviRix.Windows.Controls
 			chart.ChartAreas[0].AxisY.MajorGrid.LineColor = Color.LightGray;
 			chart.ChartAreas[0].AxisY.MajorGrid.LineDashStyle = ChartDashStyle.Dot;
 			chart.ChartAreas[0].AxisY.Title = yAxisTitle;
-			chart.ChartAreas[0].AxisY.LabelStyle.Format = string.Format( "0.0" );
+			chart.ChartAreas[0].AxisY.LabelStyle.Format = "0.0";
 
 			if ( !string.IsNullOrEmpty( yAxis2Title ) )
 			{
@@ -106,7 +106,7 @@ namespace MelviRix.Windows.Controls
 				chart.ChartAreas[0].AxisY2.MajorGrid.LineDashStyle = ChartDashStyle.Dot;
 				chart.ChartAreas[0].AxisY2.Title = yAxis2Title;
 				chart.ChartAreas[0].AxisY2.Enabled = AxisEnabled.True;
-				chart.ChartAreas[0].AxisY2.LabelStyle.Format = string.Format( "0.0" );
+				chart.ChartAreas[0].AxisY2.LabelStyle.Format = "0.0";
 				chart.ChartAreas[0].AxisY2.IsStartedFromZero = false;
 			}
 			else

@@ -583,7 +583,7 @@ namespace MelviRix.Windows.Controls
                     for(long dataNo = startNo; dataNo <= endNo; dataNo++)
                     {
                         // Y軸座標
-                        dataProvider.GetData((int)tagInfo.index, dataNo, out value, out status);
+                        dataProvider.GetData(tagInfo.index, dataNo, out value, out status);
                         yValue.Add(value);
                     }
 
@@ -1187,11 +1187,9 @@ namespace MelviRix.Windows.Controls
         {
             using (Graphics gr = this.CreateGraphics())
             {
-                float dpiX = gr.DpiX;
-                float dpiY = gr.DpiY;
                 // 96 DPI is the 1.0 baseline. Example: 144 DPI gives a scale of 1.5.
-                double hScale = dpiX / 96.0;
-                double vScale = dpiY / 96.0;
+                double hScale = gr.DpiX / 96.0;
+                double vScale = gr.DpiY / 96.0;
                 waveForm.SetScale(false, hScale, vScale);
             }
         }
